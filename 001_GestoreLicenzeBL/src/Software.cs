@@ -1,0 +1,251 @@
+using MSUtilities;
+
+namespace GestoreLicenzeBL
+{
+	public enum Software
+	{
+		[Description("Indefinito")]
+		[ShortDescription("Indefinito")]
+		[DBValue("0")]
+		[Visible(false)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		Indefinito,
+		[Description("Super10eLotto")]
+		[ShortDescription("Super10eLotto")]
+		[DBValue("1")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		Super10eLotto,
+		[Description("GolShockPlus")]
+		[ShortDescription("GolShockPlus")]
+		[DBValue("2")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		GolShockPlus,
+		[Description("Lotto3000")]
+		[ShortDescription("Lotto3000")]
+		[DBValue("2")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		Lotto3000,
+		[Description("LottoMath")]
+		[ShortDescription("LottoMath")]
+		[DBValue("3")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LottoMath,
+		[Description("LottoRevolution")]
+		[ShortDescription("LottoRevolution")]
+		[DBValue("4")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LottoRevolution,
+		[Description("LottoPeriodicaSprint")]
+		[ShortDescription("LottoPeriodicaSprint")]
+		[DBValue("5")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LottoPeriodicaSprint,
+		[Description("LottoRevolution 2.0")]
+		[ShortDescription("LottoRevolution 2.0")]
+		[DBValue("6")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LottoRevolution2_0,
+		[Description("Formula X 1.0")]
+		[ShortDescription("Formula X 1.0")]
+		[DBValue("7")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		FormulaX1_0,
+		[Description("LottoPlus 1.0")]
+		[ShortDescription("LottoPlus 1.0")]
+		[DBValue("8")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		Lotto_Plus,
+		[Description("LottoRevolution 3.0")]
+		[ShortDescription("LottoRevolution 3.0")]
+		[DBValue("9")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LottoRevolution3_0,
+		[Description("SGSS 1.0")]
+		[ShortDescription("SGSS 1.0")]
+		[DBValue("10")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		SGSS1_0,
+		[Description("LottoWizard 1.0")]
+		[ShortDescription("LottoWizard 1.0")]
+		[DBValue("11")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		LotoWizard1_0,
+		[Description("Super Ciclica 1.0")]
+		[ShortDescription("Suoer Ciclica 1.0")]
+		[DBValue("12")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		SuperCiclica1_0,
+		[Description("Registro Lotto 1.0")]
+		[ShortDescription("Registro Lotto 1.0")]
+		[DBValue("13")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		RegistroLotto1_0,
+		[Description("MillioDay Winner 1.0")]
+		[ShortDescription("MillioDay Winner 1.0")]
+		[DBValue("14")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.DemoMode)]
+		MillionDayWinner1_0,
+		[Description("SuperEnalotto Winner 1.0")]
+		[ShortDescription("SuperEnalotto Winner 1.0")]
+		[DBValue("15")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		SuperEnalottoWinner1_0,
+		[Description("VinciCasa Winner 1.0")]
+		[ShortDescription("VinciCasa Winner 1.0")]
+		[DBValue("16")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		VinciCasaWinner1_0,
+		[Description("Lotto Winner 1.0")]
+		[ShortDescription("Lotto Winner 1.0")]
+		[DBValue("17")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoWinner1_0,
+		[Description("Super Ciclica 2.0")]
+		[ShortDescription("Super Ciclica 2.0")]
+		[DBValue("18")]
+		[Visible(true)]
+		SuperCiclica2_0,
+		[Description("Spione90 1.0")]
+		[ShortDescription("Spione90 1.0")]
+		[DBValue("19")]
+		[Visible(true)]
+		Spione90_1_0,
+		[Description("LottoBrain 1.0")]
+		[ShortDescription("LottoBrain 1.0")]
+		[DBValue("20")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoBrain_1_0,
+		[Description("LottoSpiato 1.0")]
+		[ShortDescription("LottoSpiato 1.0")]
+		[DBValue("21")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoSpiato_1_0,
+		[Description("IMagnifici4 1.0")]
+		[ShortDescription("IMagnifici4 1.0")]
+		[DBValue("22")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		IMagnifici4_1_0,
+		[Description("LottoStat 1.0")]
+		[ShortDescription("LottoStat 1.0")]
+		[DBValue("23")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoStat_1_0,
+		[Description("Super Ciclica 3.0")]
+		[ShortDescription("Super Ciclica 3.0")]
+		[DBValue("24")]
+		[Visible(true)]
+		SuperCiclica_3_0,
+		[Description("LottoSpiato 2.0")]
+		[ShortDescription("LottoSpiato 2.0")]
+		[DBValue("25")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoSpiato_2_0,
+		[Description("Il Determinato 1.0")]
+		[ShortDescription("Il Determinato 1.0")]
+		[DBValue("26")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		IlDeterminato_1_0,
+		[Description("Sommativi a catena 1.0")]
+		[ShortDescription("Sommativi a catena 1.0")]
+		[DBValue("27")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		SommativiACatena_1_0,
+		[Description("EuroJackpot Winner 1.0")]
+		[ShortDescription("Eurojackpot Winner 1.0")]
+		[DBValue("28")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		EuroJackpotWinner_1_0,
+		[Description("La Triade Oro 1.0")]
+		[ShortDescription("La Triade Oro 1.0")]
+		[DBValue("29")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		TriadeOro_1_0,
+		[Description("Il Terno Principe 1.0")]
+		[ShortDescription("Il Terno Principe 1.0")]
+		[DBValue("30")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		IlTernoPrincipe_1_0,
+		[Description("Super Quaterna 1.0")]
+		[ShortDescription("Super Quaterna 1.0")]
+		[DBValue("31")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		SuperQuaterna_1_0,
+		[Description("La Cinquina Dinamica 1.0")]
+		[ShortDescription("La Cinquina Dinamica 1.0")]
+		[DBValue("32")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LaCinquinaDinamica_1_0,
+		[Description("Astro Lotto 1.0")]
+		[ShortDescription("Astro lotto 1.0")]
+		[DBValue("33")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		AstroLotto_1_0,
+		[Description("Simpatico 90 1.0")]
+		[ShortDescription("Simpatico 90 1.0")]
+		[DBValue("34")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		Simpatico90_1_0,
+		[Description("LottoSpiato 3.0")]
+		[ShortDescription("LottoSpiato 3.0")]
+		[DBValue("35")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoSpiato_3_0,
+		[Description("Incrociando 1.0")]
+		[ShortDescription("Incrociando 1.0")]
+		[DBValue("36")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		Incrociando_1_0,
+		[Description("SuperEnalotto Winner 2.0")]
+		[ShortDescription("SuperEnalotto Winner 2.0")]
+		[DBValue("37")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		SuperEnalottoWinner2_0,
+		[Description("Calcio Winner 1.0")]
+		[ShortDescription("Calcio Winner 1.0")]
+		[DBValue("38")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		CalcioWinner_10,
+		[Description("Lottometria 1.0")]
+		[ShortDescription("Lottometria 1.0")]
+		[DBValue("39")]
+		[Visible(true)]
+		[LicenseMode(LicenseModes.TrialMode)]
+		LottoMetria_10,
+	}
+}
