@@ -35,8 +35,8 @@ namespace GestoreLicenzeBL
 				{
 					return false;
 				}
-				string keyDecrypted = Others.Decrypt(key, "ACTIVATION_PASSWORD");
-				string cpuNum = Others.GetCPUNumber();
+				string keyDecrypted = new Crypt().MS_Decrypt(key, "ACTIVATION_PASSWORD");
+				string cpuNum = new Crypt().GetCPUSerial();
 				if (keyDecrypted.Equals("SM67" + _uniqueSoftwareId.ToString() + cpuNum))
 				{
 					return true;
@@ -68,7 +68,7 @@ namespace GestoreLicenzeBL
 		public string GetActivationKey(string hwId)
 		{
 			string res = "";
-			res =Others.Crypt("SM67" + _uniqueSoftwareId.ToString() + hwId, "ACTIVATION_PASSWORD");
+			res =new Crypt().MS_Encrypt("SM67" + _uniqueSoftwareId.ToString() + hwId, "ACTIVATION_PASSWORD");
 			return res;
 		}
 	}

@@ -88,7 +88,7 @@ namespace GestoreLicenzeBL
             return res;
         }
 
-        private string GetCPUSerial()
+        public string GetCPUSerial()
         {
             //Get the CPU serial number
             String serial = string.Empty;

@@ -27,7 +27,7 @@ namespace GestoreLicenzeBL
 			_configFileName = configFileName;
 			_uniqueSoftwareId = uniqueSoftwareId;
 			InitializeComponent();
-			string cpuId = Others.GetCPUNumber();
+			string cpuId = new Crypt().GetCPUSerial();
 			textBoxChiave.Text = cpuId;
 		}
 
@@ -35,11 +35,11 @@ namespace GestoreLicenzeBL
 		{
 			if (textBoxControchiave.Text.Length > 0)
 			{
-				string cpuId = Others.GetCPUNumber();
+				string cpuId = new Crypt().GetCPUSerial();
 				string key="";
 				try
 				{
-					key = Others.Decrypt(textBoxControchiave.Text, "ACTIVATION_PASSWORD");
+					key = new Crypt().MS_Decrypt(textBoxControchiave.Text, "ACTIVATION_PASSWORD");
 					if (key.Equals("SM67"+_uniqueSoftwareId.ToString()+cpuId))
 					{
 						XmlDocument doc = new XmlDocument();
