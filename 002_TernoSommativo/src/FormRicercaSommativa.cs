@@ -993,7 +993,7 @@ namespace TernoSommativo
                 s += "<h2>Copertura: " + this.numericUpDownPercCopertura.Value.ToString() + "%</h2>";
                 foreach (ListViewItem si in this.listViewCopertura.Items)
                 {
-                    s += "<p>I ambata = " + si.Text + "              II ambata = " + si.SubItems[1].Text + "              III ambata = " + si.SubItems[2].Text + "</p>";
+                    s += "<p>I ambata = " + si.SubItems[1].Text + "              II ambata = " + si.SubItems[2].Text + "              III ambata = " + si.SubItems[3].Text + "</p>";
                 }
 
                 s = s + "</body></html>";
