@@ -605,7 +605,8 @@ namespace TernoSommativo
                 foreach (TipoRuota tr in this._ruoteGioco)
                 {
                     EstrazioneRuota _estrazioneRuota = _Estrazione.OttieniEstrazioneRuota(tr);
-                    if (_estrazioneRuota.ContieneNumeri(terno))
+                    // A wheel missing from this draw holds no numbers, so it cannot hold the terno.
+                    if (_estrazioneRuota != null && _estrazioneRuota.ContieneNumeri(terno))
                     {
                         Sortita is_ = new Sortita();
                         is_.IndiceEstrazione = idxEstraz;
@@ -661,9 +662,10 @@ namespace TernoSommativo
 
                 lvi.Text = _loop.Data.ToShortDateString();
                 Numeri ter = this.OttieniTerno(_loop, dettaglioFormula.key);
-                lvi.SubItems.Add(ter.Valori[0].ToString());
-                lvi.SubItems.Add(ter.Valori[1].ToString());
-                lvi.SubItems.Add(ter.Valori[2].ToString());
+                // The terno is empty when the case draw lacks a wheel of the formula.
+                lvi.SubItems.Add(ter.Valori.Count > 0 ? ter.Valori[0].ToString() : string.Empty);
+                lvi.SubItems.Add(ter.Valori.Count > 0 ? ter.Valori[1].ToString() : string.Empty);
+                lvi.SubItems.Add(ter.Valori.Count > 0 ? ter.Valori[2].ToString() : string.Empty);
                 // A case stays "In gioco" while its window of colpi runs past the range end, for
                 // example 500 + 9 = 509 > 505. Otherwise it starts as "Negativa" and is
                 // overwritten below if the formula hit.
@@ -885,12 +887,20 @@ namespace TernoSommativo
 
         /// <summary>
         /// Rebuilds from a key the terno that a formula gives on a given draw. It must apply the
-        /// same sums and de-duplication as FaiICalcoli.
+        /// same sums and de-duplication as FaiICalcoli. A draw that lacks one of the key's wheels
+        /// gives an empty terno.
         /// </summary>
         private Numeri OttieniTerno(Estrazione estrazione, string formule)
         {
             Numeri terno = new Numeri();
             string[] ls = formule.Split(';');
+            for (int ii = 0; ii < ls.Length; ii += 2)
+            {
+                if (estrazione.OttieniEstrazioneRuota(Utility.OttieniTipoRuotaDaDescrizioneBreve(ls[ii])) == null)
+                {
+                    return terno;
+                }
+            }
 
             TipoRuota tr;
             tr = Utility.OttieniTipoRuotaDaDescrizioneBreve(ls[0]);

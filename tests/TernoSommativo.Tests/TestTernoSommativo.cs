@@ -219,6 +219,30 @@ namespace TernoSommativo.Tests
         }
 
         [Fact]
+        public void LeRuoteMancantiNonFermanoRicercaEDettaglio()
+        {
+            // Manca Firenze, di gioco, nell'estrazione 2, dentro i colpi del caso 1; manca Bari, di
+            // calcolo, nel caso 16, che così non vince e non ha terno
+            string file = Path.Combine(this._cartella, "archivio.txt");
+            string senzaFirenze = Statiche.archivio.OttieniEstrazione(2).Data.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "\tFI";
+            string senzaBari = Statiche.archivio.OttieniEstrazione(16).Data.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "\tBA";
+            File.WriteAllLines(file, File.ReadAllLines(file).Where(r => !r.StartsWith(senzaFirenze) && !r.StartsWith(senzaBari)));
+            Statiche.archivio = Archivio.Carica(file);
+
+            Assert.Equal(new List<int> { 1, 6, 11, 16 }, this.CasiEsaminati(0, 0));
+            Chiama(this._form, "MostraRisultati");
+            Assert.Equal(new[] { "3", "3", "3", "3", "3", "3" }, Colonna(Campo<ListView>(this._form, "listViewEsiti"), 3));
+            ListView dettaglio = Campo<ListView>(this._form, "listViewDettaglio");
+            Assert.Equal(new[] { Data(3), Data(8), Data(12), "Negativa" }, Colonna(dettaglio, 4));
+            Assert.Equal(string.Empty, dettaglio.Items[3].SubItems[1].Text);
+
+            Chiama(this._form, "CalcolaCopertura");
+            Assert.Equal("3 su 4", Campo<Label>(this._form, "labelPercCopertura").Text);
+            Chiama(this._form, "CaricaPrevisioniCaso", 3);
+            Assert.Equal(new[] { string.Empty }, Colonna(Campo<ListView>(this._form, "listViewPrevisioniCaso"), 0));
+        }
+
+        [Fact]
         public void LaFormulaSceltaMostraIlDettaglioDeiCasi()
         {
             FormRicercaSommativa form = this.Elaborata();
