@@ -256,6 +256,9 @@ namespace TernoSommativo
             this.listViewEsiti.Items.Clear();
             this.listViewDettaglio.Items.Clear();
             this.listViewCopertura.Items.Clear();
+            this.listViewDettaglioCopertura.Items.Clear();
+            this.listViewPrevisioniCaso.Items.Clear();
+            this.labelPercCopertura.Text = "0";
         }
 
         /// <summary>

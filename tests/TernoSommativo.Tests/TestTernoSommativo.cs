@@ -202,7 +202,8 @@ namespace TernoSommativo.Tests
         [Fact]
         public void ElaboraSenzaCasiLoDice()
         {
-            FormRicercaSommativa form = this.Finestra();
+            // Dopo una ricerca riuscita, la copertura di quella non resta a vista
+            FormRicercaSommativa form = this.Elaborata();
             Campo<ComboBox>(form, "comboBoxMesi").SelectedIndex = 12;
             string messaggio = null;
             AlPrimoTick(() =>
@@ -216,6 +217,9 @@ namespace TernoSommativo.Tests
             Assert.Contains("Attenzione: Non ci sono casi da visualizzare", messaggio);
             Assert.Empty(Campo<ListView>(form, "listViewEsiti").Items);
             Assert.Equal("0", Campo<Label>(form, "labelCasiEsaminati").Text);
+            Assert.Empty(Campo<ListView>(form, "listViewDettaglioCopertura").Items);
+            Assert.Empty(Campo<ListView>(form, "listViewPrevisioniCaso").Items);
+            Assert.Equal("0", Campo<Label>(form, "labelPercCopertura").Text);
         }
 
         [Fact]
