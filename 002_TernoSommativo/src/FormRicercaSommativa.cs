@@ -966,7 +966,8 @@ namespace TernoSommativo
 
         private void toolStripButton2_Click(object sender, EventArgs e)
         {
-            if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
+            // _idxEstrIniziale stays 0 until the first search, and before it there is nothing to print.
+            if (this._idxEstrIniziale > 0 && this.saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 string ruoteC = string.Empty;
                 string ruoteG = string.Empty;

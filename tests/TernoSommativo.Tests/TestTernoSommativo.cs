@@ -96,7 +96,7 @@ namespace TernoSommativo.Tests
         }
 
         // Esegue l'azione dal ciclo dei messaggi della finestra modale che si apre subito dopo
-        private static void AlPrimoTick(Action azione)
+        private static Timer AlPrimoTick(Action azione)
         {
             Timer timer = new Timer();
             timer.Interval = 300;
@@ -106,6 +106,7 @@ namespace TernoSommativo.Tests
                 azione();
             };
             timer.Start();
+            return timer;
         }
 
         private static Form Modale(Form principale)
@@ -309,7 +310,20 @@ namespace TernoSommativo.Tests
         [Fact]
         public void StampaSalvaIlRapportoInPdf()
         {
-            FormRicercaSommativa form = this.Elaborata();
+            // Prima di una ricerca non c'è nulla da stampare: il dialogo non si apre
+            FormRicercaSommativa form = this.Finestra();
+            bool aperto = false;
+            Timer attesa = AlPrimoTick(() =>
+            {
+                aperto = true;
+                Modale(form).Close();
+            });
+            Clicca(form, "toolStripButton2_Click");
+            attesa.Dispose();
+            Assert.False(aperto);
+            form.Dispose();
+
+            form = this.Elaborata();
             Campo<NumericUpDown>(form, "numericUpDownPercCopertura").Value = 100;
             Clicca(form, "buttonCercaCopertura_Click");
             string file = Path.Combine(this._cartella, "rapporto.pdf");
