@@ -294,20 +294,20 @@ namespace TernoSommativo
 
         private void FaiICalcoli()
         {
-            List<int> Loops = new List<int>();
+            List<int> loops = new List<int>();
 
             //1 Isolo le estrazioni valide in base al filtro impostato
             for (int il = this._idxEstrIniziale; il <= this._idxEstrFinale; il++)
             {
-                Estrazione _loop = Statiche.archivio.OttieniEstrazione(il);
+                Estrazione estrazioneLoop = Statiche.archivio.OttieniEstrazione(il);
                 // comboBoxIndiceMensile holds 1..18 at indices 0..17, so SelectedIndex + 1 is the
                 // monthly index. Its last item, "Ultima", selects draws flagged UltimaDelMese
                 // instead. comboBoxMesi index 0 is "--Tutti--", and indices 1..12 match Data.Month
                 // because the month names were added in that order.
-                if ((_loop.IndiceMensile == this._indiceMensile + 1 || (this._indiceMensile == this.comboBoxIndiceMensile.Items.Count - 1 && _loop.UltimaDelMese)) &&
-                     (this.comboBoxMesi.SelectedIndex == 0 || this.comboBoxMesi.SelectedIndex == _loop.Data.Month))
+                if ((estrazioneLoop.IndiceMensile == this._indiceMensile + 1 || (this._indiceMensile == this.comboBoxIndiceMensile.Items.Count - 1 && estrazioneLoop.UltimaDelMese)) &&
+                     (this.comboBoxMesi.SelectedIndex == 0 || this.comboBoxMesi.SelectedIndex == estrazioneLoop.Data.Month))
                 {
-                    Loops.Add(il);
+                    loops.Add(il);
                 }
             }
 
@@ -316,9 +316,9 @@ namespace TernoSommativo
             // first 15.
             if (this.numericUpDownCasi.Value > 0)
             {
-                while (this.numericUpDownCasi.Value < Loops.Count)
+                while (this.numericUpDownCasi.Value < loops.Count)
                 {
-                    Loops.RemoveAt(0);
+                    loops.RemoveAt(0);
                 }
             }
 
@@ -327,11 +327,11 @@ namespace TernoSommativo
             // Every formula is tried for every case. With n calcolo wheels there are n(n-1)/2
             // pairs and 25 position choices per pair, so three wheels give (3·25)^3 = 421,875
             // ternos per case, each checked over up to _colpi draws.
-            foreach (int i1 in Loops)
+            foreach (int i1 in loops)
             {
                 Estrazione estrazioneLoop = Statiche.archivio.OttieniEstrazione(i1);
 
-                // This repeats the filter from step 1, so every index in Loops passes it. If the
+                // This repeats the filter from step 1, so every index in loops passes it. If the
                 // filter changes, both copies must change together.
                 if ((estrazioneLoop.IndiceMensile == this._indiceMensile + 1 || (this._indiceMensile == this.comboBoxIndiceMensile.Items.Count - 1 && estrazioneLoop.UltimaDelMese)) &&
                         (this.comboBoxMesi.SelectedIndex == 0 || this.comboBoxMesi.SelectedIndex == estrazioneLoop.Data.Month))
@@ -604,21 +604,21 @@ namespace TernoSommativo
                     break;
                 }
 
-                Estrazione _Estrazione = Statiche.archivio.OttieniEstrazione(idxEstraz);
+                Estrazione estrazione = Statiche.archivio.OttieniEstrazione(idxEstraz);
                 foreach (TipoRuota tr in this._ruoteGioco)
                 {
-                    EstrazioneRuota _estrazioneRuota = _Estrazione.OttieniEstrazioneRuota(tr);
+                    EstrazioneRuota estrazioneRuota = estrazione.OttieniEstrazioneRuota(tr);
                     // A wheel missing from this draw holds no numbers, so it cannot hold the terno.
-                    if (_estrazioneRuota != null && _estrazioneRuota.ContieneNumeri(terno))
+                    if (estrazioneRuota != null && estrazioneRuota.ContieneNumeri(terno))
                     {
-                        Sortita is_ = new Sortita();
-                        is_.IndiceEstrazione = idxEstraz;
-                        is_.sortiti = new Numeri();
+                        Sortita sortita = new Sortita();
+                        sortita.IndiceEstrazione = idxEstraz;
+                        sortita.sortiti = new Numeri();
                         // The values are copied into a new Numeri, so each Sortita holds its own
                         // list.
-                        is_.sortiti.Valori.AddRange(terno.Valori);
-                        is_.EstrazioneRuota = _estrazioneRuota;
-                        estrazioni.Add(is_);
+                        sortita.sortiti.Valori.AddRange(terno.Valori);
+                        sortita.EstrazioneRuota = estrazioneRuota;
+                        estrazioni.Add(sortita);
                     }
                 }
 
@@ -660,11 +660,11 @@ namespace TernoSommativo
 
             for (int ii = 0; ii < this._casiGioco.Count; ii++)
             {
-                Estrazione _loop = Statiche.archivio.OttieniEstrazione(this._casiGioco[ii]);
+                Estrazione estrazioneLoop = Statiche.archivio.OttieniEstrazione(this._casiGioco[ii]);
                 ListViewItem lvi = new ListViewItem();
 
-                lvi.Text = _loop.Data.ToShortDateString();
-                Numeri ter = this.OttieniTerno(_loop, dettaglioFormula.key);
+                lvi.Text = estrazioneLoop.Data.ToShortDateString();
+                Numeri ter = this.OttieniTerno(estrazioneLoop, dettaglioFormula.key);
                 // The terno is empty when the case draw lacks a wheel of the formula.
                 lvi.SubItems.Add(ter.Valori.Count > 0 ? ter.Valori[0].ToString() : string.Empty);
                 lvi.SubItems.Add(ter.Valori.Count > 0 ? ter.Valori[1].ToString() : string.Empty);
@@ -672,7 +672,7 @@ namespace TernoSommativo
                 // A case stays "In gioco" while its window of colpi runs past the range end, for
                 // example 500 + 9 = 509 > 505. Otherwise it starts as "Negativa" and is
                 // overwritten below if the formula hit.
-                if (_loop.IndiceAssoluto + this._colpi > this._idxEstrFinale)
+                if (estrazioneLoop.IndiceAssoluto + this._colpi > this._idxEstrFinale)
                 {
                     lvi.SubItems.Add("In gioco");
                 }
@@ -746,7 +746,7 @@ namespace TernoSommativo
             {
                 // Verifico quante volte le formule visualizzate escono nei casi da verificare
                 int maxCasi = 0;
-                int fidaGiocare = -1;
+                int formulaDaGiocare = -1;
 
                 // Per ogni formula, trovo quella che fa registrare il maggior numero di vincite
                 foreach (int numFormula in indiciFormulaDaGiocare)
@@ -766,16 +766,16 @@ namespace TernoSommativo
                     if (casiPos > maxCasi)
                     {
                         maxCasi = casiPos;
-                        fidaGiocare = numFormula;
+                        formulaDaGiocare = numFormula;
                     }
                 }
 
                 // Se ho trovato almeno una vincita, tolgo da quelli da verificare i casi coperti
-                if (fidaGiocare >= 0)
+                if (formulaDaGiocare >= 0)
                 {
-                    terniDaGiocare.Add(fidaGiocare); // Segno il terno da giocare
+                    terniDaGiocare.Add(formulaDaGiocare); // Segno il terno da giocare
 
-                    DatoStatistica datoFormula = this._statisticaOrdinata[fidaGiocare - 1].Value;
+                    DatoStatistica datoFormula = this._statisticaOrdinata[formulaDaGiocare - 1].Value;
 
                     // Copro i casi trovati
                     foreach (int idx in datoFormula.vincitePerLoop.Keys)
@@ -789,19 +789,19 @@ namespace TernoSommativo
                 }
 
                 // Verifico se ho raggiunto il numero di casi da coprire
-                if (casiCoperti.Count >= casiDaCoprire || fidaGiocare == -1)
+                if (casiCoperti.Count >= casiDaCoprire || formulaDaGiocare == -1)
                 {
                     // The target is checked after a pick, so a target of 0 still chooses one
-                    // formula. fidaGiocare stays -1 when no formula adds a case, which ends the
-                    // search short of the target.
+                    // formula. formulaDaGiocare stays -1 when no formula adds a case, which ends
+                    // the search short of the target.
                     break;
                 }
             }
 
-            foreach (int tniDaGiocare in terniDaGiocare)
+            foreach (int ternoDaGiocare in terniDaGiocare)
             {
-                string key = this._statisticaOrdinata[tniDaGiocare - 1].Key;
-                DatoStatistica datoFormula = this._statisticaOrdinata[tniDaGiocare - 1].Value;
+                string key = this._statisticaOrdinata[ternoDaGiocare - 1].Key;
+                DatoStatistica datoFormula = this._statisticaOrdinata[ternoDaGiocare - 1].Value;
 
                 ListViewItem lvi = new ListViewItem();
 
@@ -810,7 +810,7 @@ namespace TernoSommativo
                 lvi.Text = (this.listViewCopertura.Items.Count + 1).ToString();
                 // Tag here holds the whole KeyValuePair, while listViewEsiti rows hold only the
                 // DatoStatistica. The casts below and in CaricaPrevisioniCaso expect this type.
-                lvi.Tag = this._statisticaOrdinata[tniDaGiocare - 1];
+                lvi.Tag = this._statisticaOrdinata[ternoDaGiocare - 1];
                 lvi.SubItems.Add(terno[0]);
                 lvi.SubItems.Add(terno[1]);
                 lvi.SubItems.Add(terno[2]);
@@ -823,13 +823,13 @@ namespace TernoSommativo
             this.listViewDettaglioCopertura.Items.Clear();
             for (int ii = 0; ii < this._casiGioco.Count; ii++)
             {
-                Estrazione _loop = Statiche.archivio.OttieniEstrazione(this._casiGioco[ii]);
+                Estrazione estrazioneLoop = Statiche.archivio.OttieniEstrazione(this._casiGioco[ii]);
                 ListViewItem lvi = new ListViewItem();
 
-                lvi.Text = _loop.Data.ToShortDateString();
+                lvi.Text = estrazioneLoop.Data.ToShortDateString();
                 lvi.SubItems.Add(string.Empty);
                 lvi.SubItems.Add(string.Empty);
-                if (_loop.IndiceAssoluto + this._colpi > this._idxEstrFinale)
+                if (estrazioneLoop.IndiceAssoluto + this._colpi > this._idxEstrFinale)
                 {
                     lvi.SubItems.Add("In gioco");
                 }
@@ -893,10 +893,10 @@ namespace TernoSommativo
         /// same sums and de-duplication as FaiICalcoli. A draw that lacks one of the key's wheels
         /// gives an empty terno.
         /// </summary>
-        private Numeri OttieniTerno(Estrazione estrazione, string formule)
+        private Numeri OttieniTerno(Estrazione estrazione, string key)
         {
             Numeri terno = new Numeri();
-            string[] ls = formule.Split(';');
+            string[] ls = key.Split(';');
             for (int ii = 0; ii < ls.Length; ii += 2)
             {
                 if (estrazione.OttieniEstrazioneRuota(Utility.OttieniTipoRuotaDaDescrizioneBreve(ls[ii])) == null)
