@@ -499,8 +499,6 @@ namespace TernoSommativo
 
         private bool CasoSpeculare(string key)
         {
-            bool vedoSoloPrimiEnventuali = true;
-
             List<string> speculari = new List<string>();
             string[] sp = key.Split(';');
             speculari.Add(sp[0] + ";" + sp[1] + ";" + sp[2] + ";" + sp[3] + ";" + sp[6] + ";" + sp[7] + ";" + sp[4] + ";" + sp[5]);
@@ -567,19 +565,6 @@ namespace TernoSommativo
             List<string> res = new List<string>();
 
             string[] sp = key.Split(';');
-
-            string s11 = sp[0];
-            string s12 = sp[1];
-            string s21 = sp[2];
-            string s22 = sp[3];
-            string s31 = sp[4];
-            string s32 = sp[5];
-            string s41 = sp[6];
-            string s42 = sp[7];
-            string s51 = sp[8];
-            string s52 = sp[9];
-            string s61 = sp[10];
-            string s62 = sp[11];
 
             res.Add(sp[1] + "° di " + sp[0] + " + " + sp[3] + "° di " + sp[2]);
             res.Add(sp[5] + "° di " + sp[4] + " + " + sp[7] + "° di " + sp[6]);
@@ -752,7 +737,6 @@ namespace TernoSommativo
                 foreach (int numFormula in indiciFormulaDaGiocare)
                 {
                     DatoStatistica datoFormula = this._statisticaOrdinata[numFormula - 1].Value;
-                    string key = this._statisticaOrdinata[numFormula - 1].Key;
 
                     int casiPos = 0;
                     foreach (int idx in datoFormula.vincitePerLoop.Keys)
@@ -801,7 +785,6 @@ namespace TernoSommativo
             foreach (int ternoDaGiocare in terniDaGiocare)
             {
                 string key = this._statisticaOrdinata[ternoDaGiocare - 1].Key;
-                DatoStatistica datoFormula = this._statisticaOrdinata[ternoDaGiocare - 1].Value;
 
                 ListViewItem lvi = new ListViewItem();
 
@@ -1025,8 +1008,6 @@ namespace TernoSommativo
         /// </summary>
         static public Byte[] GetPdf(String html, Utility.HtmlConv.PDFPageOrientation pageOrientation)
         {
-            Byte[] res;
-
             Utility.HtmlConv.PdfConverter pdfConverter = new Utility.HtmlConv.PdfConverter();
             pdfConverter.LicenseKey = "YOUR-LICENSE-KEY";
             pdfConverter.PdfDocumentOptions.PdfPageSize = Utility.HtmlConv.PdfPageSize.A4;
@@ -1043,9 +1024,7 @@ namespace TernoSommativo
             pdfConverter.PdfDocumentInfo.AuthorName = "IxdaTro";
             pdfConverter.AvoidTextBreak = true;
 
-            res = pdfConverter.GetPdfBytesFromHtmlString(html);
-
-            return res;
+            return pdfConverter.GetPdfBytesFromHtmlString(html);
         }
 
         /// <summary>
